@@ -6,6 +6,7 @@ using System.IO;
 using System.Linq;
 using OpenTK;
 using Vivid.Composition;
+using Vivid.Light;
 using Vivid.Scene;
 using Vivid.Texture;
 using Vivid.Universe.State;
@@ -113,7 +114,7 @@ namespace Vivid.Scene
 
         public void RenderShadows()
         {
-            foreach (Light.Light3D light in Nodes.OfType<Light.Light3D>())
+            foreach (Light3D light in Nodes.OfType<Light3D>())
             {
                 Console.WriteLine("shadows from light at " + light.LocalPos);
             }
@@ -172,6 +173,11 @@ namespace Vivid.Composition
     {
         public string Name;
 
+        public Compositer(string name)
+        {
+            Name = name;
+        }
+
         public virtual Texture2D Pass(Texture2D tex)
         {
             return new Texture2D(tex.Holds + " > " + Name);
@@ -215,25 +221,22 @@ namespace Vivid.Composition.Compositers
 {
     public class BloomCompositer : Compositer
     {
-        public BloomCompositer()
+        public BloomCompositer() : base("bloom")
         {
-            Name = "bloom";
         }
     }
 
     public class BlurCompositer : Compositer
     {
-        public BlurCompositer()
+        public BlurCompositer() : base("blur")
         {
-            Name = "blur";
         }
     }
 
     public class OutlineCompositer : Compositer
     {
-        public OutlineCompositer()
+        public OutlineCompositer() : base("outline")
         {
-            Name = "outline";
         }
     }
 
@@ -241,9 +244,8 @@ namespace Vivid.Composition.Compositers
     {
         public float ZFocus, ZRange;
 
-        public DOFCompositer()
+        public DOFCompositer() : base("dof")
         {
-            Name = "dof";
         }
 
         public void SetZFocus(float z)
