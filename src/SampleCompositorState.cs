@@ -87,10 +87,10 @@ namespace Sample6_Compositor
             fd_root.Add(dof);
 
             {
-                UIForm l3 = (UIForm)new LabelForm().Set(10, 70, 120, 20, "Focus Range");
+                UIForm l3 = new LabelForm().Set(10, 70, 120, 20, "Focus Range");
                 HorizontalSliderForm hs3 = new HorizontalSliderForm().Set(10, 100, 180, 5, "") as HorizontalSliderForm;
                 hs3.Max = 1f;
-                UIForm l4 = (UIForm)new LabelForm().Set(200, 100, 120, 20, "R:0");
+                UIForm l4 = new LabelForm().Set(200, 100, 120, 20, "R:0");
 
                 // Slider values run from zero to one because Max is set to one; the same value is
                 // shown in the label and passed to the depth-of-field range.
@@ -100,10 +100,10 @@ namespace Sample6_Compositor
                     (Dof as DOFCompositer).SetZRange(v);
                 };
                
-                UIForm l = (UIForm)new LabelForm().Set(10, 25, 120, 20, "Z Focus");
+                UIForm l = new LabelForm().Set(10, 25, 120, 20, "Z Focus");
                 HorizontalSliderForm hs = new HorizontalSliderForm().Set(10, 60, 180, 5, "") as HorizontalSliderForm;
                 hs.Max = 1f;
-                UIForm l2 = (UIForm)new LabelForm().Set(200, 55, 120, 25, "Z:0");
+                UIForm l2 = new LabelForm().Set(200, 55, 120, 25, "Z:0");
 
                 hs.ValChanged = delegate (float v)
                 {
@@ -243,8 +243,7 @@ namespace Sample6_Compositor
             SUI.Update();
 
 
-            float rt = 0;
-            rt = Maths.DegToRad(LightR);
+            float rt = Maths.DegToRad(LightR);
 
             // The light orbits at radius 13 and height 3; at 90 degrees it sits at (13, 3, 0).
             Light1.SetPos(new Vector3((float)Math.Sin(rt) * 13, 3, (float)Math.Cos(rt) * 13));
