@@ -78,45 +78,45 @@ namespace Sample6_Compositor
 
             SUI = new UI();
 
-            UIForm fd_root = new UIForm().Set(0, 0, AppInfo.W, AppInfo.H, "");
+            UIForm root = new UIForm().Set(0, 0, AppInfo.W, AppInfo.H, "");
             UIForm ws = new WindowForm().Set(32, 32, 350, 250, "Compositor");
-            SUI.Root = fd_root;
-            fd_root.Add(ws);
+            SUI.Root = root;
+            root.Add(ws);
 
-            UIForm dof = new WindowForm().Set(32, 550, 350, 150, "Depth Of Field");
-            fd_root.Add(dof);
+            UIForm dofWindow = new WindowForm().Set(32, 550, 350, 150, "Depth Of Field");
+            root.Add(dofWindow);
 
             {
-                UIForm l3 = new LabelForm().Set(10, 70, 120, 20, "Focus Range");
-                HorizontalSliderForm hs3 = new HorizontalSliderForm().Set(10, 100, 180, 5, "") as HorizontalSliderForm;
-                hs3.Max = 1f;
-                UIForm l4 = new LabelForm().Set(200, 100, 120, 20, "R:0");
+                UIForm rangeLabel = new LabelForm().Set(10, 70, 120, 20, "Focus Range");
+                HorizontalSliderForm rangeSlider = new HorizontalSliderForm().Set(10, 100, 180, 5, "") as HorizontalSliderForm;
+                rangeSlider.Max = 1f;
+                UIForm rangeValue = new LabelForm().Set(200, 100, 120, 20, "R:0");
 
                 // Slider values run from zero to one because Max is set to one; the same value is
                 // shown in the label and passed to the depth-of-field range.
-                hs3.ValChanged = delegate (float v)
+                rangeSlider.ValChanged = delegate (float v)
                 {
-                    l4.Text = "R:" + v.ToString();
+                    rangeValue.Text = "R:" + v.ToString();
                     (Dof as DOFCompositer).SetZRange(v);
                 };
                
-                UIForm l = new LabelForm().Set(10, 25, 120, 20, "Z Focus");
-                HorizontalSliderForm hs = new HorizontalSliderForm().Set(10, 60, 180, 5, "") as HorizontalSliderForm;
-                hs.Max = 1f;
-                UIForm l2 = new LabelForm().Set(200, 55, 120, 25, "Z:0");
+                UIForm focusLabel = new LabelForm().Set(10, 25, 120, 20, "Z Focus");
+                HorizontalSliderForm focusSlider = new HorizontalSliderForm().Set(10, 60, 180, 5, "") as HorizontalSliderForm;
+                focusSlider.Max = 1f;
+                UIForm focusValue = new LabelForm().Set(200, 55, 120, 25, "Z:0");
 
-                hs.ValChanged = delegate (float v)
+                focusSlider.ValChanged = delegate (float v)
                 {
-                    l2.Text = "Z:" + v.ToString();
+                    focusValue.Text = "Z:" + v.ToString();
                     (Dof as DOFCompositer).SetZFocus(v);
                 };
 
-                dof.Add(l4);
-                dof.Add(hs);
-                dof.Add(l);
-                dof.Add(l2);
-                dof.Add(hs3);
-                dof.Add(l3);
+                dofWindow.Add(rangeValue);
+                dofWindow.Add(focusSlider);
+                dofWindow.Add(focusLabel);
+                dofWindow.Add(focusValue);
+                dofWindow.Add(rangeSlider);
+                dofWindow.Add(rangeLabel);
 
 
                 UIForm cb = new CheckBoxForm().Set(20, 30, 28, 28, "Bloom?");
@@ -243,10 +243,10 @@ namespace Sample6_Compositor
             SUI.Update();
 
 
-            float rt = Maths.DegToRad(LightR);
+            float lightRad = Maths.DegToRad(LightR);
 
             // The light orbits at radius 13 and height 3; at 90 degrees it sits at (13, 3, 0).
-            Light1.SetPos(new Vector3((float)Math.Sin(rt) * 13, 3, (float)Math.Cos(rt) * 13));
+            Light1.SetPos(new Vector3((float)Math.Sin(lightRad) * 13, 3, (float)Math.Cos(lightRad) * 13));
         }
 
         public override void DrawState()
