@@ -15,7 +15,7 @@ using Xunit;
 
 namespace Compositor.Tests
 {
-    public class JobTests
+    public class CompositorTests
     {
         // Runs the program's entry point with the given frame lines; gives its output and the state it ran.
         static (string Out, SampleCompositorState State) Run(params string[] frames)
